@@ -6,7 +6,6 @@ using FeatureGenerics.ViewModel;
 using Utility;
 using NetworkLayout;
 using Utility.Types;
-using Utility.Extensions;
 
 /// <summary>
 /// Data handler that moves the single aux supply voltage byte between the view model, the device

@@ -13,7 +13,6 @@ using FeatureGenerics.Scripts;
 using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using Utility;
-using Utility.Extensions;
 using Utility.Types;
 
 namespace FeatureAuxPowerSupply
