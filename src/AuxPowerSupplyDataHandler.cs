@@ -69,10 +69,12 @@ class AuxPowerSupplyDataHandler : FeatureDataHandlerBase, IFileDataHandler
             // partway through the load; ResumeEvents must follow.
             returnModel.SuspendEvents();
 
-            auxSupplyVoltageData = data.ItemData[FeatureSet.AuxPowerSupply.AuxSupplyVoltage];
-            // Reads only the first row of the item table; a file without this item or with an
-            // empty table throws here instead of falling back to the default.
-            returnModel.AuxSupplyVoltage.Value = (byte)auxSupplyVoltageData.FeatureData.Rows[0][FeatureSet.AuxPowerSupply.AuxSupplyVoltage];
+            // Reads only the first row of the item table; a file saved without this item keeps the
+            // current value, and an empty table throws here.
+            if (data.ItemData.TryGetValue(FeatureSet.AuxPowerSupply.AuxSupplyVoltage, out auxSupplyVoltageData))
+            {
+                returnModel.AuxSupplyVoltage.Value = (byte)auxSupplyVoltageData.FeatureData.Rows[0][FeatureSet.AuxPowerSupply.AuxSupplyVoltage];
+            }
 
             returnModel.ResumeEvents();
         }

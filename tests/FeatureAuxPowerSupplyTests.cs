@@ -96,6 +96,7 @@ public class FeatureAuxPowerSupplyTests
         Assert.True(loaded.IsValid);
         Assert.Equal(0, viewModel.AuxSupplyVoltage.Value);
         Assert.Equal(0, ((AuxPowerSupplyViewModelData)fileHandler.SetFeatureData(data, false, false)).AuxSupplyVoltage.Value);
+        Assert.Equal(0, ((AuxPowerSupplyViewModelData)fileHandler.SetFeatureData(fileHandler.GetFeatureData(false), false, true)).AuxSupplyVoltage.Value);
 
         data.ItemData[FeatureSet.AuxPowerSupply.AuxSupplyVoltage].FeatureData.Rows[0][0] = (byte)2;
         Assert.False(fileHandler.SetFeatureData(data, false, true).IsValid);
