@@ -102,7 +102,7 @@ namespace FeatureAuxPowerSupply
             // The voltage is the only entry; every other member casts this key to Parameter<byte>.
             this.Parameters = new Dictionary<string, Parameter>()
             {
-                {FeatureSet.AuxPowerSupply.AuxSupplyVoltage, new Parameter<byte>(FeatureSet.AuxPowerSupply.AuxSupplyVoltage, Strings.ResourceText)},
+                {FeatureSet.AuxPowerSupply.AuxSupplyVoltage, new Parameter<byte>(FeatureSet.AuxPowerSupply.AuxSupplyVoltage, Strings.ParameterName_AuxSupplyVoltage)},
 
             };
         }

@@ -87,7 +87,7 @@ namespace FeatureAuxPowerSupply
             }
         }
 
-        internal static string ResourceText
+        internal static string ParameterName_AuxSupplyVoltage
         {
             get
             {
