@@ -157,7 +157,7 @@ class AuxPowerSupplyDataHandler : FeatureDataHandlerBase, IFileDataHandler
             var features = Script.GetData(FeatureSet.AuxPowerSupply.AuxSupplyVoltage);
             // Received data goes to the temporary model, not Parameters; the device value is kept
             // apart from the edited value.
-            tempParameters.AuxSupplyVoltage.Value = (byte)features.Rows[0].Field<byte>(FeatureSet.AuxPowerSupply.AuxSupplyVoltage);
+            tempParameters.AuxSupplyVoltage.Value = features.Rows[0].Field<byte>(FeatureSet.AuxPowerSupply.AuxSupplyVoltage);
         }
     }
 }

@@ -113,9 +113,9 @@ namespace FeatureAuxPowerSupply
         /// </summary>
         public void InitializeDefaults()
         {
-            ((Parameter<byte>)this.Parameters[FeatureSet.AuxPowerSupply.AuxSupplyVoltage]).Max = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Max();
-            ((Parameter<byte>)this.Parameters[FeatureSet.AuxPowerSupply.AuxSupplyVoltage]).Min = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Min();
-            ((Parameter<byte>)this.Parameters[FeatureSet.AuxPowerSupply.AuxSupplyVoltage]).Value = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Min();
+            this.AuxSupplyVoltage.Max = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Max();
+            this.AuxSupplyVoltage.Min = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Min();
+            this.AuxSupplyVoltage.Value = AuxPowerSupplyDefaults.AuxSupplyVoltageList.Keys.Min();
         }
         #endregion
     }

@@ -67,8 +67,7 @@ namespace FeatureAuxPowerSupply
             {
                 if (resourceMan == null)
                 {
-                    ResourceManager resourceManager = new ResourceManager("FeatureAuxPowerSupply.Resources.FeatureAuxPowerSupplyStrings", typeof(Strings).Assembly);
-                    resourceMan = resourceManager;
+                    resourceMan = new ResourceManager("FeatureAuxPowerSupply.Resources.FeatureAuxPowerSupplyStrings", typeof(Strings).Assembly);
                 }
                 return resourceMan;
             }
